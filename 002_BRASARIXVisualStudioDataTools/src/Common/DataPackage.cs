@@ -27,6 +27,7 @@ namespace BRASARIX.VisualStudio.DataTools.Common
     /// See Appendix 1 in the Windows Data Provider documentation for details of each of these
     /// elements.
     /// </summary>
+    [ProviderRegistration]
     [PackageRegistration(UseManagedResourcesOnly = true)]
     [InstalledProductRegistration(true /* use IVsInstalledProduct */,
                                    null /* product name */,

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Microsoft.VisualStudio.Data;
 using System.Globalization;
-using BRASARIX.VisualStudio.DataTools.Wizards.Properties;
 using System.Collections;
 
 namespace BRASARIX.VisualStudio.DataTools.Wizards
