@@ -16,7 +16,7 @@ namespace System.EnterpriseServices.Internal
 
         public void GacRemove(string AssemblyPath)
         {
-            RunGacutil("-u \"" + AssemblyName.GetAssemblyName(AssemblyPath).Name + "\"");
+            RunGacutil("-u \"" + AssemblyName.GetAssemblyName(AssemblyPath).FullName + "\"");
         }
 
         private static void RunGacutil(string arguments)

@@ -1,0 +1,88 @@
+using System.Collections.Generic;
+using System.Data;
+using System.Drawing;
+using System.Windows.Forms;
+using BRASARIX.VisualStudio.DataTools.Wizards;
+using Xunit;
+
+namespace DataTools.Tests
+{
+    public class ControlTests
+    {
+        public class Item
+        {
+            public int Id { get; set; }
+            public string Name { get; set; }
+        }
+
+        [Fact]
+        public void ComboBoxLooksUpValuesAndDisplayTexts()
+        {
+            using (Form form = new Form())
+            {
+                DataGridComboBox combo = new DataGridComboBox();
+                form.Controls.Add(combo);
+                combo.DataSource = new List<Item> { new Item { Id = 7, Name = "seven" }, new Item { Id = 8, Name = "eight" } };
+                combo.DisplayMember = "Name";
+                combo.ValueMember = "Id";
+                form.Show();
+                Assert.Equal("8", combo.GetValueText(1));
+                Assert.Equal("eight", combo.GetDisplayText(1));
+                Assert.Equal("seven", combo.GetDisplayText((object)7));
+                Assert.Equal(new[] { "seven", "eight" }, combo.GetDisplayText());
+                combo.DisplayMember = "Missing";
+                Assert.Equal("7", combo.GetDisplayText(1));
+            }
+        }
+
+        [Fact]
+        public void EventColumnPaintsTheTextItsHandlerGives()
+        {
+            Assert.True(InkIn("WWWWWW") > InkIn(string.Empty));
+        }
+
+        private class PaintedColumn : DataGridEventColumn
+        {
+            internal void PaintRow(Graphics g, Rectangle bounds, CurrencyManager source, int rowNum)
+            {
+                Paint(g, bounds, source, rowNum);
+            }
+        }
+
+        private static int InkIn(string text)
+        {
+            DataTable table = new DataTable("Rows");
+            table.Columns.Add("Value", typeof(int));
+            table.Rows.Add(1);
+            List<int> rows = new List<int>();
+            PaintedColumn column = new PaintedColumn();
+            column.MappingName = "Value";
+            column.EventGetText += (source, rowNum, rowData) => { rows.Add((int)rowData); return text; };
+            DataGridTableStyle style = new DataGridTableStyle();
+            style.MappingName = "Rows";
+            style.GridColumnStyles.Add(column);
+            using (Form form = new Form())
+            using (DataGrid grid = new DataGrid())
+            using (Bitmap bitmap = new Bitmap(120, 20))
+            using (Graphics graphics = Graphics.FromImage(bitmap))
+            {
+                grid.TableStyles.Add(style);
+                grid.DataSource = table;
+                form.Controls.Add(grid);
+                form.Show();
+                column.PaintRow(graphics, new Rectangle(0, 0, 120, 20), (CurrencyManager)form.BindingContext[table], 0);
+                Assert.Equal(new[] { 1 }, rows);
+                int ink = 0;
+                for (int x = 0; x < bitmap.Width; x++)
+                {
+                    for (int y = 0; y < bitmap.Height; y++)
+                    {
+                        ink += bitmap.GetPixel(x, y).GetBrightness() < 0.3 ? 1 : 0;
+                    }
+                }
+
+                return ink;
+            }
+        }
+    }
+}
