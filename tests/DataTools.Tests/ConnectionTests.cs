@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Windows.Forms;
 using BRASARIX.VisualStudio.DataTools.Brasarix;
 using Microsoft.VisualStudio.Data;
 using Xunit;
@@ -17,6 +18,32 @@ namespace DataTools.Tests
             Assert.True(first.EquivalentTo(new BrasarixConnectionProperties("host=db1;port=1583;user id=sa;database name=demo;Password=x")));
             Assert.False(first.EquivalentTo(new BrasarixConnectionProperties("Host=db1;Port=1584;User ID=sa;Database Name=demo")));
             Assert.True(new BrasarixConnectionProperties().EquivalentTo(new BrasarixConnectionProperties("Port=0;Host=")));
+        }
+
+        [Fact]
+        public void AddConnectionEditsThePropertiesAndThePromptAsksForThePassword()
+        {
+            BrasarixConnectionProperties properties = new BrasarixConnectionProperties("Port=1583");
+            BrasarixDataConnectionUIControl control = new BrasarixDataConnectionUIControl();
+            control.Initialize(properties);
+            control.LoadProperties();
+            Assert.Equal("1583", Ui.Find<TextBox>(control, "textBoxPort").Text);
+            Ui.Find<TextBox>(control, "textBoxDatabaseName").Text = "demo.db";
+            Ui.Find<TextBox>(control, "textBoxUserID").Text = "sa";
+            Assert.True(properties.IsComplete);
+            Assert.Equal("Port=1583;Database Name=demo.db;User ID=sa", properties.ToFullString(), ignoreCase: true);
+
+            BrasarixDataConnectionSupport support = new BrasarixDataConnectionSupport();
+            support.ConnectionString = properties.ToFullString();
+            Ui.Run(() => new BrasarixDataConnectionPromptDialog().ShowDialog(support), form =>
+            {
+                Assert.Equal("sa", Ui.Find<TextBox>(form, "textBoxUserId").Text);
+                Ui.Find<TextBox>(form, "textBoxPassword").Text = "secret";
+                Ui.Click(form, "OK");
+            });
+            Assert.Contains("password=secret", support.ConnectionString.ToLowerInvariant());
+            Ui.Run(() => new BrasarixDataConnectionPromptDialog().ShowDialog(support), form => Ui.Click(form, "Cancel"));
+            Assert.Contains("password=secret", support.ConnectionString.ToLowerInvariant());
         }
 
         [Fact]
