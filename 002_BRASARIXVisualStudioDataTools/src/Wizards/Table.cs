@@ -108,6 +108,11 @@ namespace BRASARIX.VisualStudio.DataTools.Wizards
             {
                 uniqueKey.ColumnNames.Remove(column);
             }
+
+            foreach (ForeignKey foreignKey in foreignKeys)
+            {
+                foreignKey.KeyMaps.RemoveAll(keyMap => keyMap.ForeignColumn == column);
+            }
         }
 
         internal void AddPrimaryKey(PrimaryKey key)
