@@ -12,7 +12,6 @@ using Xunit;
 
 namespace DataTools.Tests
 {
-    [Collection("Ui")]
     public class TableWizardTests
     {
         const string Parent = "CREATE TABLE Parent (Id INTEGER NOT NULL, CONSTRAINT Parent_PK PRIMARY KEY (Id))";

@@ -238,6 +238,8 @@ namespace BRASARIX.VisualStudio.DataTools.WizardFramework
             // 
             // BaseWizard
             // 
+            this.AutoScaleDimensions = new SizeF(6F, 13F);
+            this.AutoScaleMode = AutoScaleMode.Font;
             this.ClientSize = new Size(660, 504);
             this.Controls.Add(this.wizardTop);
             this.Controls.Add(this.lineTop);
