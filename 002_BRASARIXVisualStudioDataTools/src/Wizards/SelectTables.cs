@@ -277,7 +277,7 @@ namespace BRASARIX.VisualStudio.DataTools.Wizards
                     }
                     else
                     {
-                        treeViewSelectedColumns.Nodes.Remove(nodeToDel);
+                        nodeToDel.Remove();
                     }
                 }
             }
