@@ -118,8 +118,6 @@ namespace BRASARIX.VisualStudio.DataTools.WizardFramework
             bool exterior = step.PageLayout == PageLayout.ExteriorPage;
             wizardTop.Visible = !exterior;
             lineTop.Visible = !exterior;
-            int top = exterior ? 0 : lineTop.Bottom;
-            panelStep.SetBounds(0, top, ClientSize.Width, lineBottom.Top - top);
             if (!panelStep.Controls.Contains(step))
             {
                 panelStep.Controls.Add(step);
@@ -194,7 +192,8 @@ namespace BRASARIX.VisualStudio.DataTools.WizardFramework
             // wizardTop
             // 
             this.wizardTop.BackColor = Color.White;
-            this.wizardTop.Bounds = new Rectangle(0, 0, 660, 64);
+            this.wizardTop.Dock = DockStyle.Top;
+            this.wizardTop.Height = 64;
             this.wizardTop.Controls.Add(this.labelTitle);
             this.wizardTop.Controls.Add(this.labelDescription);
             this.wizardTop.Controls.Add(this.pictureBoxLogo);
@@ -210,16 +209,15 @@ namespace BRASARIX.VisualStudio.DataTools.WizardFramework
             // 
             // lineTop, panelStep, lineBottom
             // 
-            this.lineTop.Location = new Point(0, 64);
-            this.lineTop.Width = 660;
-            this.panelStep.Bounds = new Rectangle(0, 66, 660, 398);
+            this.lineTop.Dock = DockStyle.Top;
+            this.panelStep.Dock = DockStyle.Fill;
             this.panelStep.Name = "panelStep";
-            this.lineBottom.Location = new Point(0, 464);
-            this.lineBottom.Width = 660;
+            this.lineBottom.Dock = DockStyle.Bottom;
             // 
             // buttons
             // 
-            this.panelButtons.Bounds = new Rectangle(0, 466, 660, 38);
+            this.panelButtons.Dock = DockStyle.Bottom;
+            this.panelButtons.Height = 38;
             this.panelButtons.Controls.Add(this.cancel);
             this.panelButtons.Controls.Add(this.back);
             this.panelButtons.Controls.Add(this.next);
@@ -241,11 +239,11 @@ namespace BRASARIX.VisualStudio.DataTools.WizardFramework
             this.AutoScaleDimensions = new SizeF(6F, 13F);
             this.AutoScaleMode = AutoScaleMode.Font;
             this.ClientSize = new Size(660, 504);
-            this.Controls.Add(this.wizardTop);
-            this.Controls.Add(this.lineTop);
             this.Controls.Add(this.panelStep);
             this.Controls.Add(this.lineBottom);
             this.Controls.Add(this.panelButtons);
+            this.Controls.Add(this.lineTop);
+            this.Controls.Add(this.wizardTop);
             this.FormBorderStyle = FormBorderStyle.FixedDialog;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
