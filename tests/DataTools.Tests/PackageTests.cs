@@ -76,7 +76,7 @@ namespace DataTools.Tests
         }
 
         [Fact]
-        public void LoadedPackageOffersTheFactoryAndTheMenuCommandAndItsAboutStrings()
+        public void LoadedPackageOffersTheFactoryItsAboutStringsAndTheTuningMenuItem()
         {
             DataPackage package = Load(new HostToolboxService());
             string name, details, id;
@@ -87,9 +87,25 @@ namespace DataTools.Tests
             Assert.Equal("Pervasive ADO.NET Data Tools", name);
             Assert.StartsWith("Visual Studio data tools for the Pervasive ADO.NET provider", details);
             Assert.Equal(name, id);
-            Assert.IsType<BrasarixDataProviderObjectFactory>(package.GetService(typeof(BrasarixDataProviderObjectFactory)));
+            BrasarixDataProviderObjectFactory factory = (BrasarixDataProviderObjectFactory)package.GetService(typeof(BrasarixDataProviderObjectFactory));
+            Assert.IsType<BrasarixDataConnectionSupport>(factory.CreateObject(typeof(DataConnectionSupport)));
+            Assert.IsType<BrasarixDataConnectionUIControl>(factory.CreateObject(typeof(DataConnectionUIControl)));
+            Assert.IsType<BrasarixConnectionProperties>(factory.CreateObject(typeof(DataConnectionProperties)));
+            Assert.IsType<BrasarixDataConnectionPromptDialog>(factory.CreateObject(typeof(DataConnectionPromptDialog)));
+
+            // The menu item opens the tuning wizard with no connection; its options alone reach the template.
             OleMenuCommandService menus = (OleMenuCommandService)package.GetService(typeof(IMenuCommandService));
-            Assert.NotNull(menus.FindCommand(new CommandID(CommonDataViewCommands.guidVSPackageBasedProviderCmdSet, CommonDataViewCommands.cmdidTalraRaPerfTuningTools)));
+            List<string> seen = Ui.Run(() => menus.GlobalInvoke(new CommandID(CommonDataViewCommands.guidVSPackageBasedProviderCmdSet, CommonDataViewCommands.cmdidTalraRaPerfTuningTools)), form =>
+            {
+                Ui.Click(form, "Next >");
+                DataGridView grid = Ui.Find<DataGridView>(form, "gridOptions");
+                grid.Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells[0].Value == Constants.MaxPoolSize).Cells[1].Value = "20";
+                Ui.Click(form, "Next >");
+                Ui.Click(form, "Finish");
+            });
+            Assert.Single(seen);
+            Assert.Equal(string.Empty, IWizardImplementation.ConnectionString);
+            Assert.Equal("Max Pool Size=20", IWizardImplementation.Concatenate);
         }
 
         [Fact]
