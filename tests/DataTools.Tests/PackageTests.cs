@@ -98,8 +98,7 @@ namespace DataTools.Tests
             List<string> seen = Ui.Run(() => menus.GlobalInvoke(new CommandID(CommonDataViewCommands.guidVSPackageBasedProviderCmdSet, CommonDataViewCommands.cmdidTalraRaPerfTuningTools)), form =>
             {
                 Ui.Click(form, "Next >");
-                DataGridView grid = Ui.Find<DataGridView>(form, "gridOptions");
-                grid.Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells[0].Value == Constants.MaxPoolSize).Cells[1].Value = "20";
+                PerformanceTuningTests.SetOption(Ui.Find<DataGridView>(form, "gridOptions"), Constants.MaxPoolSize, "20");
                 Ui.Click(form, "Next >");
                 Ui.Click(form, "Finish");
             });

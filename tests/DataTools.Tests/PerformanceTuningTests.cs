@@ -9,7 +9,7 @@ namespace DataTools.Tests
 {
     public class PerformanceTuningTests
     {
-        private static void SetOption(DataGridView grid, string keyword, object value)
+        internal static void SetOption(DataGridView grid, string keyword, object value)
         {
             foreach (DataGridViewRow row in grid.Rows)
             {
