@@ -247,7 +247,15 @@ namespace ServerExplorer
                 }
             }
             DataConnection connection = new DataConnection(support);
-            connection.Open();
+            try
+            {
+                connection.Open();
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("Connect failed: " + e.Message);
+                return null;
+            }
             accessor = new DataViewHierarchyAccessor(connection);
             accessor.Reload();
             return accessor;
