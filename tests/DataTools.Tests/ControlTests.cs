@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using BRASARIX.VisualStudio.DataTools.Wizards;
 using Xunit;
@@ -41,37 +42,29 @@ namespace DataTools.Tests
             Assert.True(InkIn("WWWWWW") > InkIn(string.Empty));
         }
 
-        private class PaintedColumn : DataGridEventColumn
-        {
-            internal void PaintRow(Graphics g, Rectangle bounds, CurrencyManager source, int rowNum)
-            {
-                Paint(g, bounds, source, rowNum);
-            }
-        }
-
         private static int InkIn(string text)
         {
             DataTable table = new DataTable("Rows");
             table.Columns.Add("Value", typeof(int));
             table.Rows.Add(1);
+            table.Rows.Add(2);
             List<int> rows = new List<int>();
-            PaintedColumn column = new PaintedColumn();
+            DataGridEventColumn column = new DataGridEventColumn();
             column.MappingName = "Value";
             column.EventGetText += (source, rowNum, rowData) => { rows.Add((int)rowData); return text; };
             DataGridTableStyle style = new DataGridTableStyle();
             style.MappingName = "Rows";
             style.GridColumnStyles.Add(column);
             using (Form form = new Form())
-            using (DataGrid grid = new DataGrid())
-            using (Bitmap bitmap = new Bitmap(120, 20))
-            using (Graphics graphics = Graphics.FromImage(bitmap))
+            using (DataGrid grid = new DataGrid { Bounds = new Rectangle(0, 0, 200, 100) })
+            using (Bitmap bitmap = new Bitmap(200, 100))
             {
                 grid.TableStyles.Add(style);
                 grid.DataSource = table;
                 form.Controls.Add(grid);
                 form.Show();
-                column.PaintRow(graphics, new Rectangle(0, 0, 120, 20), (CurrencyManager)form.BindingContext[table], 0);
-                Assert.Equal(new[] { 1 }, rows);
+                grid.DrawToBitmap(bitmap, new Rectangle(0, 0, 200, 100));
+                Assert.Equal(new[] { 1, 2 }, rows.Distinct().OrderBy(row => row));
                 int ink = 0;
                 for (int x = 0; x < bitmap.Width; x++)
                 {

@@ -80,6 +80,11 @@ namespace BRASARIX.VisualStudio.DataTools.Wizards
             Paint(g, bounds, source, rowNum, false);
         }
 
+        protected override void Paint(Graphics g, Rectangle bounds, CurrencyManager source, int rowNum, Brush backBrush, Brush foreBrush, bool alignToRight)
+        {
+            Paint(g, bounds, source, rowNum, alignToRight);
+        }
+
         protected override void Paint(Graphics g, Rectangle bounds, CurrencyManager source, int rowNum, bool alignToRight)
         {
             string text = OnGetText(source, rowNum, GetColumnValueAtRow(source, rowNum));
