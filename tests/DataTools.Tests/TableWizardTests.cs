@@ -273,7 +273,6 @@ namespace DataTools.Tests
         /// </summary>
         static void AddForeignKey(AddTableWizard wizard, string parent, string column, string parentColumn)
         {
-            AddForeignKey step = (AddForeignKey)wizard.GetStep("AddForeignKey");
             Find<Button>(wizard, "AddForeignKey", "buttonAddFK").PerformClick();
             Find<ComboBox>(wizard, "AddForeignKey", "comboBoxTableNameFK").SelectedItem = parent;
             DataGridView grid = Find<DataGridView>(wizard, "AddForeignKey", "dataGridViewForeignKeyMapping");
@@ -284,8 +283,8 @@ namespace DataTools.Tests
                 grid.BeginEdit(false);
                 DataGridViewComboBoxEditingControl editor = (DataGridViewComboBoxEditingControl)grid.EditingControl;
                 editor.SelectedItem = values[cell];
-                editor.EditingControlFormattedValue = values[cell];
-                step.AddColumnToKeyMap(editor, EventArgs.Empty);
+                // A click on an item raises SelectionChangeCommitted, which EditingControlShowing hooked.
+                typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(editor, new object[] { EventArgs.Empty });
                 grid.EndEdit();
             }
         }

@@ -308,7 +308,7 @@ namespace BRASARIX.VisualStudio.DataTools.Wizards {
                     }
 
                     if (columnIndex == 0) {
-                        String foreignKeyColumnName = ((DataGridViewComboBoxEditingControl)sender).EditingControlFormattedValue.ToString();
+                        String foreignKeyColumnName = ((DataGridViewComboBoxEditingControl)sender).SelectedItem.ToString();
                         Int32 columnIndexValue = Utilities.GetColumnIndexInColumnList(this.tableInstance.ColumnList, foreignKeyColumnName);
                         if (columnIndexValue != -1) {
                             keyMap.ForeignColumn = this.tableInstance.ColumnList[columnIndexValue];
@@ -317,7 +317,7 @@ namespace BRASARIX.VisualStudio.DataTools.Wizards {
                         keyMap.ForeignKeyColumnName = foreignKeyColumnName;
                     }
                     else {
-                        keyMap.ParentKeyColumnName = ((DataGridViewComboBoxEditingControl)sender).EditingControlFormattedValue.ToString();
+                        keyMap.ParentKeyColumnName = ((DataGridViewComboBoxEditingControl)sender).SelectedItem.ToString();
                     }
 
                     if (index > selectedFK.KeyMaps.Count - 1) {
