@@ -1,5 +1,6 @@
 // Stands in for the Pervasive ADO.NET provider and its database server, doing the work on SQLite:
-// a command that hands its text and parameters to a SqliteCommand on the connection's database.
+// a command that hands its text and parameters to a SqliteCommand on the connection's database,
+// but for the table changes that StandInTableChange carries out.
 using System.Data;
 using System.Data.Common;
 using Mono.Data.Sqlite;
@@ -85,7 +86,7 @@ namespace PervasiveProvider
 
         public override int ExecuteNonQuery()
         {
-            return inner.ExecuteNonQuery();
+            return StandInTableChange.Run(inner.Connection, CommandText) ? 0 : inner.ExecuteNonQuery();
         }
 
         public override object ExecuteScalar()

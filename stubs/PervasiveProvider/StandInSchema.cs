@@ -27,7 +27,7 @@ namespace PervasiveProvider
             }
         }
 
-        const string Identifier = "(?:\"(?:[^\"]|\"\")*\"|[A-Za-z_][\\w$]*)";
+        internal const string Identifier = "(?:\"(?:[^\"]|\"\")*\"|[A-Za-z_][\\w$]*)";
         static readonly Regex ConstraintClause = new Regex(
             "CONSTRAINT\\s+(?<name>" + Identifier + ")\\s+(?<kind>PRIMARY\\s+KEY|UNIQUE|FOREIGN\\s+KEY)\\s*\\((?<columns>[^)]*)\\)" +
             "(?:\\s*REFERENCES\\s+(?<table>" + Identifier + "))?",
@@ -200,7 +200,7 @@ namespace PervasiveProvider
             return int.TryParse(text.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out size) ? (object)size : DBNull.Value;
         }
 
-        static string Unquote(string identifier)
+        internal static string Unquote(string identifier)
         {
             return identifier.StartsWith("\"", StringComparison.Ordinal)
                 ? identifier.Substring(1, identifier.Length - 2).Replace("\"\"", "\"")

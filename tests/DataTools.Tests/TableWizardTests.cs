@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Data.Common;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
@@ -81,9 +82,10 @@ namespace DataTools.Tests
         }
 
         [Fact]
-        public void EditAddsAndDropsColumnsAndShowsRefusedAlter()
+        public void EditChangesColumnsAndKeysAndKeepsRows()
         {
-            using (TestDatabase db = new TestDatabase("CREATE TABLE T (Id INTEGER NOT NULL, Old CHAR(4), Keep INTEGER)"))
+            using (TestDatabase db = new TestDatabase(Parent, "CREATE TABLE T (Id INTEGER NOT NULL, Old CHAR(4), Keep INTEGER, Code CHAR(8) NULL, "
+                + "PId INTEGER NULL, CONSTRAINT T_FK FOREIGN KEY (PId) REFERENCES Parent (Id))", "INSERT INTO T VALUES (1, 'o', 2, 'c', NULL)"))
             {
                 string sql = null;
                 List<string> boxes = Run(() => db.Execute(CommonDataViewCommands.cmdidUpdateDefinition, db.Node("T")), wizard =>
@@ -98,17 +100,25 @@ namespace DataTools.Tests
                     AddColumn(wizard, "Added", "Integer", null, true);
                     Next(wizard);
                     Next(wizard);
+                    Find<Button>(wizard, "AddUniqueKey", "buttonAddUK").PerformClick();
+                    Choose(wizard, "AddUniqueKey", "Code");
                     Next(wizard);
+                    Find<ComboBox>(wizard, "AddForeignKey", "comboBoxForeignKeys").SelectedIndex = 0;
+                    Find<Button>(wizard, "AddForeignKey", "buttonRemoveFK").PerformClick();
                     Next(wizard);
                     sql = Find<TextBox>(wizard, "ReviewSqlEdit", "textBoxSql").Text;
                     Next(wizard);
                 });
 
-                Assert.Equal("ALTER TABLE T DROP COLUMN Old;\r\nALTER TABLE T ALTER COLUMN Keep Integer NOT NULL;\r\nALTER TABLE T ADD Added Integer NULL;", sql);
-                Assert.Equal(new[] { "Id", "Keep", "Added" }, Rows(db.Schema("VS.Columns", null, "T"), "Name"));
-                // The SQLite stand-in runs ADD and DROP COLUMN only: ALTER COLUMN shows its error.
-                Assert.Single(boxes);
-                Assert.Contains("syntax error", boxes[0]);
+                Assert.Equal("ALTER TABLE T DROP CONSTRAINT T_FK;\r\nALTER TABLE T DROP COLUMN Old;\r\nALTER TABLE T ALTER COLUMN Keep Integer NOT NULL;\r\n"
+                    + "ALTER TABLE T ADD Added Integer NULL;\r\nALTER TABLE T ADD CONSTRAINT T_UK_1 UNIQUE (Code);", sql);
+                Assert.Empty(boxes);
+                Assert.Equal(new[] { "Id:False", "Keep:False", "Code:True", "PId:True", "Added:True" }, Rows(db.Schema("VS.Columns", null, "T"), "Name", "Nullable"));
+                Assert.Equal(new[] { "T_UK_1:Code" }, Rows(db.Schema("Indexes", null, "T"), "INDEX_NAME", "COLUMN_NAME"));
+                Assert.Empty(db.Schema("ForeignKeys", null, "T").Rows);
+                DbCommand command = ((DbConnection)db.Connection.ConnectionSupport.ProviderObject).CreateCommand();
+                command.CommandText = "SELECT count(*) FROM T WHERE Id = 1 AND Keep = 2 AND Code = 'c'";
+                Assert.Equal(1L, command.ExecuteScalar());
             }
         }
 
