@@ -86,7 +86,7 @@ namespace PervasiveProvider
 
         public override int ExecuteNonQuery()
         {
-            return StandInTableChange.Run(inner.Connection, CommandText) ? 0 : inner.ExecuteNonQuery();
+            return connection != null && StandInTableChange.Run(connection, CommandText) ? 0 : inner.ExecuteNonQuery();
         }
 
         public override object ExecuteScalar()

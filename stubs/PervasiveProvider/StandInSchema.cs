@@ -109,7 +109,7 @@ namespace PervasiveProvider
             return catalog != null && !catalog.Equals("main", StringComparison.OrdinalIgnoreCase);
         }
 
-        List<object[]> Query(string sql, params object[] parameters)
+        internal List<object[]> Query(string sql, params object[] parameters)
         {
             List<object[]> rows = new List<object[]>();
             using (SqliteCommand command = connection.Inner.CreateCommand())

@@ -19,11 +19,11 @@ namespace PervasiveProvider
             "DROP\\s+CONSTRAINT\\s+(?<drop>" + StandInSchema.Identifier + ")|" +
             "ALTER\\s+COLUMN\\s+(?<column>" + StandInSchema.Identifier + ")\\s+(?<definition>.*?))\\s*;?\\s*$",
             RegexOptions.IgnoreCase | RegexOptions.Singleline);
-        static readonly Regex Leading = new Regex("^\\s*(?:CONSTRAINT\\s+)?(?<name>" + StandInSchema.Identifier + ")", RegexOptions.IgnoreCase);
+        static readonly Regex Leading = new Regex("^(?<constraint>CONSTRAINT\\s+)?(?<name>" + StandInSchema.Identifier + ")", RegexOptions.IgnoreCase);
 
         // Carries out sql when it is one of the three changes and returns true; any other
         // statement is left to SQLite (false).
-        internal static bool Run(SqliteConnection connection, string sql)
+        internal static bool Run(StandInConnection standIn, string sql)
         {
             Match match = Change.Match(sql ?? string.Empty);
             if (!match.Success)
@@ -32,22 +32,14 @@ namespace PervasiveProvider
             }
 
             string table = StandInSchema.Unquote(match.Groups["table"].Value);
-            string name = null;
-            string create = null;
-            using (SqliteCommand command = new SqliteCommand(
-                "SELECT name, sql FROM sqlite_master WHERE type = 'table' AND name = @table COLLATE NOCASE", connection))
+            List<object[]> rows = new StandInSchema(standIn).Query(
+                "SELECT name, sql FROM sqlite_master WHERE type = 'table' AND name = @table COLLATE NOCASE", "@table", table);
+            if (rows.Count == 0)
             {
-                command.Parameters.Add(new SqliteParameter("@table", table));
-                using (SqliteDataReader reader = command.ExecuteReader())
-                {
-                    if (!reader.Read())
-                    {
-                        throw new SqliteException("no such table: " + table);
-                    }
-                    name = reader.GetString(0);
-                    create = reader.GetString(1);
-                }
+                throw new SqliteException("no such table: " + table);
             }
+            string name = (string)rows[0][0];
+            string create = (string)rows[0][1];
 
             int open = create.IndexOf('(');
             List<string> parts = Split(create.Substring(open + 1, create.LastIndexOf(')') - open - 1));
@@ -60,8 +52,11 @@ namespace PervasiveProvider
                 bool constraint = match.Groups["drop"].Success;
                 string wanted = StandInSchema.Unquote(constraint ? match.Groups["drop"].Value : match.Groups["column"].Value);
                 int index = parts.FindIndex(part =>
-                    Regex.IsMatch(part, "^\\s*CONSTRAINT\\s", RegexOptions.IgnoreCase) == constraint
-                    && StandInSchema.Unquote(Leading.Match(part).Groups["name"].Value).Equals(wanted, StringComparison.OrdinalIgnoreCase));
+                {
+                    Match leading = Leading.Match(part);
+                    return leading.Groups["constraint"].Success == constraint
+                        && StandInSchema.Unquote(leading.Groups["name"].Value).Equals(wanted, StringComparison.OrdinalIgnoreCase);
+                });
                 if (index < 0)
                 {
                     throw new SqliteException("no such " + (constraint ? "constraint" : "column") + ": " + wanted);
@@ -76,6 +71,7 @@ namespace PervasiveProvider
                 }
             }
 
+            SqliteConnection connection = standIn.Inner;
             string temporary = Quote(name + "_rebuilt");
             Execute(connection, "PRAGMA foreign_keys = OFF; PRAGMA legacy_alter_table = ON");
             try
