@@ -5,6 +5,7 @@ using System.Data.Common;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
+using System.Threading;
 using System.Windows.Forms;
 using BRASARIX.VisualStudio.DataTools.Common;
 using BRASARIX.VisualStudio.DataTools.Wizards;
@@ -146,6 +147,59 @@ namespace DataTools.Tests
         }
 
         [Fact]
+        public void ForeignKeyGridShowsEachKeysOwnMappings()
+        {
+            using (TestDatabase db = new TestDatabase(Parent, "CREATE TABLE Other (Id INTEGER NOT NULL)"))
+            {
+                List<string> shown = new List<string>();
+                Run(() => db.Execute(CommonDataViewCommands.cmdidCreateTable, DataViewHierarchyAccessor.RootItemId), wizard =>
+                {
+                    Next(wizard);
+                    Find<TextBox>(wizard, "TableName", "textBoxTableName").Text = "Kid";
+                    Next(wizard);
+                    AddColumn(wizard, "ParentId", "Integer", null, true);
+                    Next(wizard);
+                    Next(wizard);
+                    Next(wizard);
+                    AddForeignKey(wizard, "Parent", null, "Id");
+                    AddForeignKey(wizard, "Parent", "ParentId", "Id");
+                    Find<ComboBox>(wizard, "AddForeignKey", "comboBoxTableNameFK").SelectedItem = "Other";
+                    ComboBox keys = Find<ComboBox>(wizard, "AddForeignKey", "comboBoxForeignKeys");
+                    DataGridView grid = Find<DataGridView>(wizard, "AddForeignKey", "dataGridViewForeignKeyMapping");
+                    for (int key = 0; key < 2; key++)
+                    {
+                        keys.SelectedIndex = key;
+                        shown.Add(string.Join(",", grid.Rows.Cast<DataGridViewRow>().Where(row => !row.IsNewRow).Select(row => row.Cells[0].Value + ">" + row.Cells[1].Value)));
+                    }
+                });
+
+                // A parent column picked first, before its foreign column; a mapping to Parent
+                // dropped when the key's table became Other.
+                Assert.Equal(new[] { ">Id", "" }, shown);
+            }
+        }
+
+        [Fact]
+        public void CopyNamesOfLongTableStayApartAndEnd()
+        {
+            const string Long = "ABCDEFGHIJKLMNOPQRST";
+            using (TestDatabase db = new TestDatabase("CREATE TABLE " + Long + " (Id INTEGER NOT NULL, Code INTEGER, Name CHAR(8), CONSTRAINT "
+                + Long + "_PK PRIMARY KEY (Id), CONSTRAINT " + Long + "_UK1 UNIQUE (Code), CONSTRAINT " + Long + "_UK2 UNIQUE (Name))"))
+            {
+                Table first = Utilities.PopulateTable("Pervasive", db.Accessor, db.Node(Long), true, WizardState.Create);
+                db.Connection.Command.ExecuteWithoutResults("CREATE TABLE " + first.TableName + " (Id INTEGER)", (int)CommandType.Text, null, 0);
+                Table second = null;
+                Thread copy = new Thread(() => second = Utilities.PopulateTable("Pervasive", db.Accessor, db.Node(Long), true, WizardState.Create)) { IsBackground = true };
+                copy.Start();
+
+                Assert.True(copy.Join(10000), "copying a second time did not end");
+                Assert.NotEqual(first.TableName, second.TableName, StringComparer.OrdinalIgnoreCase);
+                string[] keys = { second.PrimaryKeyDetail.PrimaryKeyName, second.UniqueKeys[0].UniqueKeyName, second.UniqueKeys[1].UniqueKeyName };
+                Assert.Equal(3, keys.Distinct().Count());
+            }
+        }
+
+        [Fact]
         public void CreateTableSqlWritesSizesDefaultsAndNullability()
         {
             List<DataType> types = DataTypes.GetDataTypes("Pervasive", WizardState.Create);
@@ -278,8 +332,8 @@ namespace DataTools.Tests
         }
 
         /// <summary>
-        /// Adds a foreign key to parent and, when given, maps column to parentColumn in the grid
-        /// as a user's pick in its combo cells does.
+        /// Adds a foreign key to parent and, where given, picks column and parentColumn in the
+        /// grid's first row as a user's pick in its combo cells does.
         /// </summary>
         static void AddForeignKey(AddTableWizard wizard, string parent, string column, string parentColumn)
         {
@@ -287,8 +341,9 @@ namespace DataTools.Tests
             Find<ComboBox>(wizard, "AddForeignKey", "comboBoxTableNameFK").SelectedItem = parent;
             DataGridView grid = Find<DataGridView>(wizard, "AddForeignKey", "dataGridViewForeignKeyMapping");
             string[] values = { column, parentColumn };
-            for (int cell = 0; column != null && cell < 2; cell++)
+            for (int cell = 0; cell < 2; cell++)
             {
+                if (values[cell] == null) continue;
                 grid.CurrentCell = grid.Rows[0].Cells[cell];
                 grid.BeginEdit(false);
                 DataGridViewComboBoxEditingControl editor = (DataGridViewComboBoxEditingControl)grid.EditingControl;

@@ -259,6 +259,7 @@ namespace BRASARIX.VisualStudio.DataTools.Wizards {
         }
 
         private void datagrid_EditingControlShowing(Object sender, DataGridViewEditingControlShowingEventArgs e) {
+            ((ComboBox)e.Control).SelectionChangeCommitted -= new EventHandler(this.AddColumnToKeyMap);
             ((ComboBox)e.Control).SelectionChangeCommitted += new EventHandler(this.AddColumnToKeyMap);
         }
 
@@ -335,10 +336,12 @@ namespace BRASARIX.VisualStudio.DataTools.Wizards {
                 if (foreignKeyObject != null) {
                     ForeignKey selectedFK = (ForeignKey)foreignKeyObject;
                     selectedFK.ForeignKeyName = keyNameText;
+                    this.comboBoxForeignKeys.SelectedIndexChanged -= new EventHandler(this.comboBoxForeignKeys_SelectedIndexChanged);
                     this.comboBoxForeignKeys.SelectedItem = foreignKeyObject;
                     this.comboBoxForeignKeys.Items.RemoveAt(selectedIndex);
                     this.comboBoxForeignKeys.Items.Insert(selectedIndex, foreignKeyObject);
                     this.comboBoxForeignKeys.SelectedIndex = selectedIndex;
+                    this.comboBoxForeignKeys.SelectedIndexChanged += new EventHandler(this.comboBoxForeignKeys_SelectedIndexChanged);
                 }
             }
         }
@@ -376,6 +379,10 @@ namespace BRASARIX.VisualStudio.DataTools.Wizards {
                 Object foreignKeyObject = this.comboBoxForeignKeys.SelectedItem;
                 if (foreignKeyObject != null) {
                     ForeignKey selectedFK = (ForeignKey)foreignKeyObject;
+                    if (!String.Equals(selectedFK.ReferencedTableName, this.comboBoxTableNameFK.SelectedItem.ToString(), StringComparison.InvariantCultureIgnoreCase)) {
+                        selectedFK.KeyMaps.Clear();
+                    }
+
                     selectedFK.ReferencedTableName = this.comboBoxTableNameFK.SelectedItem.ToString();
                 }
             }
@@ -471,8 +478,8 @@ namespace BRASARIX.VisualStudio.DataTools.Wizards {
                 this.textBoxForeignKeyName.Text = selectedFK.ForeignKeyName;
                 Int32 index = -1;
                 if (selectedFK.ReferencedTableName != null) {
-                    index = this.comboBoxTableNameFK.FindString(selectedFK.ReferencedTableName);
-                    this.comboBoxTableNameFK.SelectedItem = this.comboBoxTableNameFK.Items[index];
+                    index = this.comboBoxTableNameFK.FindStringExact(selectedFK.ReferencedTableName);
+                    this.comboBoxTableNameFK.SelectedIndex = index;
                 }
 
                 if (this.dataGridViewForeignKeyMapping != null) {
@@ -489,7 +496,7 @@ namespace BRASARIX.VisualStudio.DataTools.Wizards {
                         DataGridViewRow dataRow = new DataGridViewRow();
                         dataRow.CreateCells(this.dataGridViewForeignKeyMapping);
                         dataRow.Cells[1].Value = selectedFK.KeyMaps[k].ParentKeyColumnName;
-                        dataRow.Cells[0].Value = selectedFK.KeyMaps[k].ForeignColumn.ColumnName;
+                        dataRow.Cells[0].Value = selectedFK.KeyMaps[k].ForeignColumn != null ? selectedFK.KeyMaps[k].ForeignColumn.ColumnName : selectedFK.KeyMaps[k].ForeignKeyColumnName;
                         this.dataGridViewForeignKeyMapping.Rows.Add(dataRow);
                     }
                 }

@@ -1,10 +1,10 @@
 /*
  * First data page of the table wizard: it names the table and prepares the Table object that later
- * steps read through TableDetail. In Create mode it makes a new Table, and on Next it asks the
- * connection's schema for a table with that name, staying on the page if one exists. In the other
- * modes it reuses the wizard's TableObject or loads the table from the database. It shows the name
- * read-only except when copying, and has the Table keep a copy of its unedited state. Next is
- * enabled only while the trimmed name is non-empty.
+ * steps read through TableDetail. In Create mode it makes a new Table. In Create and Copy modes, on
+ * Next it asks the connection's schema for a table with that name, staying on the page if one
+ * exists. In the other modes it reuses the wizard's TableObject or loads the table from the
+ * database. It shows the name read-only except when copying, and has the Table keep a copy of its
+ * unedited state. Next is enabled only while the trimmed name is non-empty.
  */
 using System;
 using System.ComponentModel;
@@ -113,7 +113,7 @@ namespace BRASARIX.VisualStudio.DataTools.Wizards
             // Stored as typed, without the trim that EnableDisableNextButton applies.
             tableObject.TableName = textBoxTableName.Text;
             tableObject.TableSchema = "";
-            if (WizardState.Create == wizState)
+            if (WizardState.Create == wizState || WizardState.Copy == wizState)
             {
                 // make sure we don't add a table that already exists
                 string[] restrictions = new string[3];

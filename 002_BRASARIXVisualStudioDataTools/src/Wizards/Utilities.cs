@@ -228,6 +228,9 @@ namespace BRASARIX.VisualStudio.DataTools.Wizards
                     return 32;
             }
         }
+        // One generator for every call, so names that shorten to the same prefix get the next
+        // number each time rather than the same one.
+        private static readonly Random randomNumber = new Random(4);
         /// <summary>
         /// Names within the limit come back unchanged; longer ones keep their first limit−3
         /// characters and gain "_" plus a number from 0 to 98, so the result never exceeds the
@@ -236,8 +239,6 @@ namespace BRASARIX.VisualStudio.DataTools.Wizards
         /// </summary>
         internal static string Derive(string identifierName, string providerName)
         {
-            // Seeded with a constant, so the same input always yields the same suffix.
-            Random randomNumber = new Random(4);
             int namelen = GetMaxIdentifierSize(providerName);
             if (identifierName.Length > namelen)
             {
