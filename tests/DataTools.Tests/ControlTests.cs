@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
@@ -31,8 +32,19 @@ namespace DataTools.Tests
                 Assert.Equal("eight", combo.GetDisplayText(1));
                 Assert.Equal("seven", combo.GetDisplayText((object)7));
                 Assert.Equal(new[] { "seven", "eight" }, combo.GetDisplayText());
+                Assert.Throws<IndexOutOfRangeException>(() => combo.GetValueText(2));
+                Assert.Throws<IndexOutOfRangeException>(() => combo.GetDisplayText(-1));
+                combo.SelectedIndex = 0;
                 combo.DisplayMember = "Missing";
-                Assert.Equal("7", combo.GetDisplayText(1));
+                Assert.Equal("8", combo.GetDisplayText(1));
+                Assert.Equal(0, combo.SelectedIndex);
+
+                DataGridComboBox plain = new DataGridComboBox();
+                form.Controls.Add(plain);
+                plain.Items.AddRange(new object[] { "a", "b" });
+                plain.SelectedIndex = 1;
+                Assert.Equal(string.Empty, plain.GetValueText(0));
+                Assert.Equal(1, plain.SelectedIndex);
             }
         }
 

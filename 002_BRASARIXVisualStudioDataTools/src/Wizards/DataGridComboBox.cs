@@ -43,7 +43,7 @@ namespace BRASARIX.VisualStudio.DataTools.Wizards
         /// </remarks>
         public string GetValueText(Int32 index)
         {
-            if (index < 0 && index >= Items.Count)
+            if (index < 0 || index >= Items.Count)
             {
                 throw new IndexOutOfRangeException("Invalid index.");
             }
@@ -56,16 +56,16 @@ namespace BRASARIX.VisualStudio.DataTools.Wizards
                 // put back afterwards, and a saved -1 restores no selection.
                 tindex = this.SelectedIndex;
                 this.SelectedIndex = index;
-                // If any step throws, the catch leaves the result empty and the earlier selection
-                // is not restored.
+                // If any step throws, the catch leaves the result empty; the finally block still
+                // restores the earlier selection.
                 ttext = this.SelectedValue.ToString();
-                this.SelectedIndex = tindex;
             }
             catch
             {
             }
             finally
             {
+                this.SelectedIndex = tindex;
                 this.EndUpdate();
             }
             return ttext;
@@ -87,7 +87,7 @@ namespace BRASARIX.VisualStudio.DataTools.Wizards
         /// </remarks>
         public string GetDisplayText(Int32 index)
         {
-            if (index < 0 && index >= Items.Count)
+            if (index < 0 || index >= Items.Count)
             {
                 throw new IndexOutOfRangeException("Invalid index.");
             }
@@ -103,16 +103,16 @@ namespace BRASARIX.VisualStudio.DataTools.Wizards
                 // The property named by DisplayMember is looked up on the item's runtime type. An
                 // empty DisplayMember, or an item without that property, therefore throws.
                 ttext = this.SelectedItem.GetType().GetProperty(this.DisplayMember).GetValue(SelectedItem, null).ToString();
-                this.SelectedIndex = orgIndex;
             }
             catch
             {
-                // On any failure this returns the value text of item 0, not of the requested
-                // index. EndUpdate still runs in the finally block.
-                return this.GetValueText(0);
+                // On any failure this returns the value text of the requested index. The finally
+                // block then restores the earlier selection and runs EndUpdate.
+                return this.GetValueText(index);
             }
             finally
             {
+                this.SelectedIndex = orgIndex;
                 this.EndUpdate();
             }
             return ttext;
@@ -144,7 +144,7 @@ namespace BRASARIX.VisualStudio.DataTools.Wizards
             finally
             {
                 // Restoring in the finally block puts the original selection back even after a
-                // failed lookup, unlike the index-based overloads.
+                // failed lookup, as the index-based overloads do.
                 this.SelectedIndex = orgIndex;
                 this.EndUpdate();
             }

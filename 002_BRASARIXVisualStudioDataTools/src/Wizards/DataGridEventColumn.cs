@@ -97,6 +97,8 @@ namespace BRASARIX.VisualStudio.DataTools.Wizards
 
             if (this.DataGridTableStyle.DataGrid.IsSelected(rowNum))
             {
+                backBrush.Dispose();
+                foreBrush.Dispose();
                 backBrush = new SolidBrush(this.DataGridTableStyle.SelectionBackColor);
                 foreBrush = new SolidBrush(this.DataGridTableStyle.SelectionForeColor);
             }
@@ -120,7 +122,7 @@ namespace BRASARIX.VisualStudio.DataTools.Wizards
                     break;
             }
 
-            stringFormat.FormatFlags = StringFormatFlags.NoWrap;
+            stringFormat.FormatFlags |= StringFormatFlags.NoWrap;
             g.FillRectangle(backBrush, r);
             // You should align vertically if you need to!
             r.Offset(0, 2);
@@ -129,6 +131,8 @@ namespace BRASARIX.VisualStudio.DataTools.Wizards
             r.Height -= 2;
             g.DrawString(text, DataGridTableStyle.DataGrid.Font, foreBrush, r, stringFormat);
             stringFormat.Dispose();
+            backBrush.Dispose();
+            foreBrush.Dispose();
         }
 
 
