@@ -200,6 +200,7 @@ namespace BRASARIX.VisualStudio.DataTools.Common
         {
             AddTableWizard addTableWizard = new AddTableWizard(this.dataSourceProduct, dataViewHierarchy, itemid, WizardState.Create);
             addTableWizard.ShowDialog();
+            addTableWizard.Dispose();
         }
 
         /// <summary>
@@ -209,6 +210,7 @@ namespace BRASARIX.VisualStudio.DataTools.Common
         {
             PerformanceTuningWizard performanceTuningWizard = new PerformanceTuningWizard(this.dataSourceProduct, this.DataViewHierarchyAccessor);
             performanceTuningWizard.ShowDialog();
+            performanceTuningWizard.Dispose();
         }
 
         /// <summary>
@@ -224,6 +226,7 @@ namespace BRASARIX.VisualStudio.DataTools.Common
         {
             AddTableWizard addTableWizard = new AddTableWizard(this.dataSourceProduct, dataViewHierarchy, itemid, WizardState.Open);
             addTableWizard.ShowDialog();
+            addTableWizard.Dispose();
         }
 
         /// <summary>
@@ -348,6 +351,7 @@ namespace BRASARIX.VisualStudio.DataTools.Common
         {
             AddTableWizard addTableWizard = new AddTableWizard(this.dataSourceProduct, dataViewHierarchy, itemid, WizardState.Edit);
             addTableWizard.ShowDialog();
+            addTableWizard.Dispose();
         }
 
         /// <summary>
@@ -376,6 +380,7 @@ namespace BRASARIX.VisualStudio.DataTools.Common
                 AddTableWizard addTableWizard = new AddTableWizard(ProviderType.Pervasive.ToString(), dataViewHierarchy, itemid, table, WizardState.Copy);
 
                 addTableWizard.ShowDialog();
+                addTableWizard.Dispose();
 
                 Utilities.Refresh(dataViewHierarchy, 1);
             }
@@ -399,6 +404,7 @@ namespace BRASARIX.VisualStudio.DataTools.Common
         {
             AddViewWizard addViewWizard = new AddViewWizard(this.dataSourceProduct, dataViewHierarchy, itemid);
             addViewWizard.ShowDialog();
+            addViewWizard.Dispose();
         }
 
         #endregion

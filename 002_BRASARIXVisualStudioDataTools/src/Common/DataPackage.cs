@@ -189,6 +189,7 @@ namespace BRASARIX.VisualStudio.DataTools.Common
         {
             PerformanceTuningWizard performanceTuningWizard = new PerformanceTuningWizard("Pervasive.Data.SqlClient", null);
             performanceTuningWizard.ShowDialog();
+            performanceTuningWizard.Dispose();
         }
 
         /// <summary>
