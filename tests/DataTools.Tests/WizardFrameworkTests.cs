@@ -85,7 +85,7 @@ namespace DataTools.Tests
             table.AddColumn(name);
             table.PrimaryKeyDetail.PrimaryKeyName = "PK";
             table.PrimaryKeyDetail.ColumnNames.Add(id);
-            table.ManitainCopy();
+            table.MaintainCopy();
 
             table.RemoveColumn(id);
             name.IsAllowNull = false;

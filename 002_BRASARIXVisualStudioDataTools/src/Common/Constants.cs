@@ -428,7 +428,7 @@ namespace BRASARIX.VisualStudio.DataTools.Common
 		/// <summary>
 		/// This Array constant is used to determine the provider GUID
 		/// </summary>
-		internal static readonly string[] ProiverGuid = new string[] { 
+		internal static readonly string[] ProviderGuid = new string[] { 
 		                                                             "{CFFDE449-2534-4c5c-828F-D7539645255D}", 
 		                                                             "{4C265A67-0C8E-48d1-A97F-462FC80AF696}",
 		                                                             "{8A881BD0-083F-4d7d-8FA1-5BB701321245}",

@@ -1,6 +1,6 @@
 /*
  * Last page of the Update Table Definition wizard: shows the ALTER TABLE statements that turn the
- * table as loaded (the copy Table.ManitainCopy kept) into the edited one, and on Finish runs them
+ * table as loaded (the copy Table.MaintainCopy kept) into the edited one, and on Finish runs them
  * one by one, each refreshing the Server Explorer node; a statement the database refuses shows its
  * error and the rest still run. Keys and columns that go are dropped before those that come are
  * added, so a name may be reused.

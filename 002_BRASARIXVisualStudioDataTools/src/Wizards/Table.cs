@@ -85,7 +85,7 @@ namespace BRASARIX.VisualStudio.DataTools.Wizards
         }
 
         /// <summary>
-        /// The table as it was when ManitainCopy was called; null before then.
+        /// The table as it was when MaintainCopy was called; null before then.
         /// </summary>
         internal Table LoadedCopy
         {
@@ -144,7 +144,7 @@ namespace BRASARIX.VisualStudio.DataTools.Wizards
         /// Keeps a copy of the table as it stands, so that the edit review can compare the edited
         /// table with it. The copy's keys refer to the copy's own columns.
         /// </summary>
-        internal void ManitainCopy()
+        internal void MaintainCopy()
         {
             Table copy = new Table(wizState);
             copy.TableName = TableName;

@@ -98,7 +98,7 @@ namespace BRASARIX.VisualStudio.DataTools.Wizards
                     StepTitle = string.Format(CultureInfo.InvariantCulture, Resources.OpenTableNameStepTitle_Text, tableObject.TableName);
                 }
                 // Keep a copy of the unedited table
-                tableObject.ManitainCopy();
+                tableObject.MaintainCopy();
             }
         }
 
