@@ -348,12 +348,12 @@ namespace BRASARIX.VisualStudio.DataTools.Wizards {
 
         private void CreateParentTableColumnList() {
             if (this.comboBoxTableNameFK.SelectedItem != null) {
-                DataTable childColumnCollection = Utilities.GetColumnCollection(String.Empty, this.comboBoxTableNameFK.SelectedItem.ToString(), this.Wizard.DataViewHierarchyAccessor.Connection);
+                DataTable parentTableColumnCollection = Utilities.GetColumnCollection(String.Empty, this.comboBoxTableNameFK.SelectedItem.ToString(), this.Wizard.DataViewHierarchyAccessor.Connection);
                 DataGridViewComboBoxColumn foreignKeyParentColumnCollection = (DataGridViewComboBoxColumn)this.dataGridViewForeignKeyMapping.Columns[1];
                 foreignKeyParentColumnCollection.Items.Clear();
                 foreignKeyParentColumnCollection.Items.Add(String.Empty); 
-                for (Int32 index = 0; index < childColumnCollection.Rows.Count; index++) {
-                    DataRow row = childColumnCollection.Rows[index];
+                for (Int32 index = 0; index < parentTableColumnCollection.Rows.Count; index++) {
+                    DataRow row = parentTableColumnCollection.Rows[index];
                     foreignKeyParentColumnCollection.Items.Add(row["Name"].ToString());
                 }
             }

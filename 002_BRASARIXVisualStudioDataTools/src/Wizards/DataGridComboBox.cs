@@ -47,28 +47,28 @@ namespace BRASARIX.VisualStudio.DataTools.Wizards
             {
                 throw new IndexOutOfRangeException("Invalid index.");
             }
-            String ttext = String.Empty;
-            Int32 tindex = -1;
+            String text = String.Empty;
+            Int32 orgIndex = -1;
             try
             {
                 this.BeginUpdate();
                 // Setting SelectedIndex raises the control's selection events. The saved index is
                 // put back afterwards, and a saved -1 restores no selection.
-                tindex = this.SelectedIndex;
+                orgIndex = this.SelectedIndex;
                 this.SelectedIndex = index;
                 // If any step throws, the catch leaves the result empty; the finally block still
                 // restores the earlier selection.
-                ttext = this.SelectedValue.ToString();
+                text = this.SelectedValue.ToString();
             }
             catch
             {
             }
             finally
             {
-                this.SelectedIndex = tindex;
+                this.SelectedIndex = orgIndex;
                 this.EndUpdate();
             }
-            return ttext;
+            return text;
         }
 
 
@@ -92,7 +92,7 @@ namespace BRASARIX.VisualStudio.DataTools.Wizards
                 throw new IndexOutOfRangeException("Invalid index.");
             }
 
-            String ttext = String.Empty;
+            String text = String.Empty;
             int orgIndex = -1;
 
             try
@@ -102,7 +102,7 @@ namespace BRASARIX.VisualStudio.DataTools.Wizards
                 this.SelectedIndex = index;
                 // The property named by DisplayMember is looked up on the item's runtime type. An
                 // empty DisplayMember, or an item without that property, therefore throws.
-                ttext = this.SelectedItem.GetType().GetProperty(this.DisplayMember).GetValue(SelectedItem, null).ToString();
+                text = this.SelectedItem.GetType().GetProperty(this.DisplayMember).GetValue(SelectedItem, null).ToString();
             }
             catch
             {
@@ -115,7 +115,7 @@ namespace BRASARIX.VisualStudio.DataTools.Wizards
                 this.SelectedIndex = orgIndex;
                 this.EndUpdate();
             }
-            return ttext;
+            return text;
         }
 
 
@@ -125,7 +125,7 @@ namespace BRASARIX.VisualStudio.DataTools.Wizards
         /// <param name="value">the value to select and map with the dsiplay member</param>
         public string GetDisplayText(object value)
         {
-            String ttext = String.Empty;
+            String text = String.Empty;
 
             int orgIndex = -1;
             try
@@ -135,7 +135,7 @@ namespace BRASARIX.VisualStudio.DataTools.Wizards
                 // Any exception from selecting by value or from reading the display property
                 // leaves the result empty.
                 this.SelectedValue = value;
-                ttext = this.SelectedItem.GetType().GetProperty(this.DisplayMember).GetValue(SelectedItem, null).ToString();
+                text = this.SelectedItem.GetType().GetProperty(this.DisplayMember).GetValue(SelectedItem, null).ToString();
             }
             catch
             {
@@ -148,7 +148,7 @@ namespace BRASARIX.VisualStudio.DataTools.Wizards
                 this.SelectedIndex = orgIndex;
                 this.EndUpdate();
             }
-            return ttext;
+            return text;
         }
 
 
@@ -160,7 +160,7 @@ namespace BRASARIX.VisualStudio.DataTools.Wizards
         /// </summary>
         public string[] GetDisplayText()
         {
-            String[] ttext = new String[this.Items.Count];
+            String[] texts = new String[this.Items.Count];
             int orgIndex = -1;
 
             try
@@ -172,7 +172,7 @@ namespace BRASARIX.VisualStudio.DataTools.Wizards
                 for (i = 0; i < Items.Count; i++)
                 {
                     this.SelectedIndex = i;
-                    ttext[i] = this.SelectedItem.GetType().GetProperty(this.DisplayMember).GetValue(SelectedItem, null).ToString();
+                    texts[i] = this.SelectedItem.GetType().GetProperty(this.DisplayMember).GetValue(SelectedItem, null).ToString();
                 }
             }
             catch
@@ -184,7 +184,7 @@ namespace BRASARIX.VisualStudio.DataTools.Wizards
                 this.EndUpdate();
             }
 
-            return ttext;
+            return texts;
         }
     }
 }
