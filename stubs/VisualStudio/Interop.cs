@@ -39,6 +39,8 @@ namespace Microsoft.VisualStudio
 {
     public static class VSConstants
     {
+        public const int S_OK = 0;
+
         public static readonly Guid GUID_VSStandardCommandSet97 = new Guid("5EFC7975-14BC-11CF-9B2B-00AA00573819");
 
         public enum VSStd97CmdID

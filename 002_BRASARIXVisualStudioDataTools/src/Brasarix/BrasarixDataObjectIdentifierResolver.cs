@@ -60,7 +60,7 @@ namespace BRASARIX.VisualStudio.DataTools.Brasarix
             if (CommonTrace.Level > 0)
             {
                 CommonTrace.TraceInformation("{0} = QuickExpandIdentifier(type:{1}, partialIdentifier: {2})", 
-                    CommonTrace.GetList((IList) re), typeName, CommonTrace.GetList((IList)partialIdentifier));
+                    CommonTrace.GetList(re), typeName, CommonTrace.GetList(partialIdentifier));
             }
 
             return re;
@@ -108,7 +108,7 @@ namespace BRASARIX.VisualStudio.DataTools.Brasarix
             if (CommonTrace.Level > 0)
             {
                 CommonTrace.TraceInformation("{0} = QuickContractIdentifier(type:{1},  fullIdentifier: {2})",
-                    CommonTrace.GetList((IList) re), typeName, CommonTrace.GetList((IList) fullIdentifier));
+                    CommonTrace.GetList(re), typeName, CommonTrace.GetList(fullIdentifier));
             }
 
             return re;

@@ -1,6 +1,7 @@
 namespace BRASARIX.VisualStudio.DataTools.Common
 {
     using System;
+    using System.Data;
     using System.Data.Common;
     using System.Diagnostics.CodeAnalysis;
     using System.Globalization;
@@ -266,7 +267,7 @@ namespace BRASARIX.VisualStudio.DataTools.Common
                 
                 try
                 {
-                    command.ExecuteWithoutResults("DROP VIEW " + viewName, 1, null, 1000);
+                    command.ExecuteWithoutResults("DROP VIEW " + viewName, (int)CommandType.Text, null, 1000);
                     this.DataViewHierarchyAccessor.DropObjectNode(itemId);
                 }
                 catch (DbException ex)
@@ -328,7 +329,7 @@ namespace BRASARIX.VisualStudio.DataTools.Common
                 string cmdText = string.Format(CultureInfo.InvariantCulture, "{0}{1}", "DROP TABLE ", builder);
                 try
                 {
-                    command.ExecuteWithoutResults(cmdText, 1, null, 1000);
+                    command.ExecuteWithoutResults(cmdText, (int)CommandType.Text, null, 1000);
                     this.DataViewHierarchyAccessor.DropObjectNode(itemId);
                 }
                 catch (DbException ex)

@@ -95,7 +95,7 @@ namespace BRASARIX.VisualStudio.DataTools.Common
         public int IdIcoLogoForAboutbox(out uint pIdIco)
         {
             pIdIco = 400;
-            return 0;
+            return VSConstants.S_OK;
         }
 
         /// <summary>
@@ -110,7 +110,7 @@ namespace BRASARIX.VisualStudio.DataTools.Common
         public int IdBmpSplash(out uint pIdBmp)
         {
             pIdBmp = 200;
-            return 0;
+            return VSConstants.S_OK;
         }
 
         /// <summary>
@@ -125,7 +125,7 @@ namespace BRASARIX.VisualStudio.DataTools.Common
         public int OfficialName(out string pbstrName)
         {
             pbstrName = this.GetResourceString("@133");
-            return 0; // S_OK
+            return VSConstants.S_OK;
         }
 
         /// <summary>
@@ -140,7 +140,7 @@ namespace BRASARIX.VisualStudio.DataTools.Common
         public int ProductDetails(out string pbstrProductDetails)
         {
             pbstrProductDetails = this.GetResourceString("@134");
-            return 0; // S_OK
+            return VSConstants.S_OK;
         }
 
         /// <summary>
@@ -155,7 +155,7 @@ namespace BRASARIX.VisualStudio.DataTools.Common
         public int ProductID(out string pbstrPID)
         {
             pbstrPID = this.GetResourceString("@133");
-            return 0; // S_OK
+            return VSConstants.S_OK;
         }
 
         #endregion
@@ -322,7 +322,7 @@ namespace BRASARIX.VisualStudio.DataTools.Common
             if (null != mcs)
             {
                 // Create the command for the application menu item.
-                CommandID menuCommandID = new CommandID(CommonDataViewCommands.guidVSPackageBasedProviderCmdSet, (int)CommonDataViewCommands.cmdidTalraRaPerfTuningTools);
+                CommandID menuCommandID = new CommandID(CommonDataViewCommands.guidVSPackageBasedProviderCmdSet, CommonDataViewCommands.cmdidTalraRaPerfTuningTools);
                 MenuCommand menuItem = new MenuCommand(this.MenuItemCallback, menuCommandID);
                 mcs.AddCommand(menuItem);
             }

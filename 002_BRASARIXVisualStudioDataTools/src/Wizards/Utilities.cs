@@ -214,18 +214,18 @@ namespace BRASARIX.VisualStudio.DataTools.Wizards
             {
                 case "Pervasive":
                     
-                    return 20;
+                    return Constants.Pervasive_Max_IdentifierNameSize;
                 case "DB2":
-                    return 128;
+                    return Constants.DB2_Max_IdentifierNameSize;
                 case "Microsoft SQL Server":
-                    return 128;
+                    return Constants.MSS_Max_IdentifierNameSize;
                 case "Oracle":
-                    return 128;
+                    return Constants.Ora_Max_IdentifierNameSize;
                 case "Sybase SQL Server":
-                    return 128;
+                    return Constants.Sybase_Max_IdentifierNameSize;
                 case "Shadow Server":
                 default:
-                    return 32;
+                    return Constants.Shadow_Max_IdentifierNameSize;
             }
         }
         // One generator for every call, so names that shorten to the same prefix get the next
@@ -530,7 +530,7 @@ namespace BRASARIX.VisualStudio.DataTools.Wizards
             Guid standardGroupGuid = Microsoft.VisualStudio.VSConstants.GUID_VSStandardCommandSet97;
             uiHierarchy.ExecCommand((uint)itemId,
                 ref standardGroupGuid, (uint)Microsoft.VisualStudio.VSConstants.VSStd97CmdID.Refresh,
-                (uint)0, IntPtr.Zero, IntPtr.Zero);
+                0, IntPtr.Zero, IntPtr.Zero);
         }
         /// <summary>
         /// Returns 1 for every provider; PopulateTable reads the schema at this index minus one, so
