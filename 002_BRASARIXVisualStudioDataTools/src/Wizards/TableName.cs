@@ -120,8 +120,7 @@ namespace BRASARIX.VisualStudio.DataTools.Wizards
                 restrictions[0] = tableObject.TableSchema;
                 restrictions[1] = tableObject.TableName;
                 // The provider object must be a DbConnection, or the cast on the next line throws.
-                object conObj = Wizard.DataViewHierarchyAccessor.Connection.ConnectionSupport.ProviderObject;
-                DbConnection conn = (DbConnection)conObj;
+                DbConnection conn = (DbConnection)Wizard.DataViewHierarchyAccessor.Connection.ConnectionSupport.ProviderObject;
                 // GetSchema filters the Tables collection by the restrictions, here the schema and
                 // table name in the first two slots; slots left null do not filter.
                 DataTable dt = conn.GetSchema("Tables", restrictions);

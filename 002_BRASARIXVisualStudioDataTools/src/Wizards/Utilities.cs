@@ -538,9 +538,7 @@ namespace BRASARIX.VisualStudio.DataTools.Wizards
         /// </summary>
         internal static int GetTableNameIndexInObjectIdentifier(string providerName)
         {
-            int index = 1;
-
-            return index;
+            return 1;
         }
 
         /// <summary>
@@ -558,8 +556,7 @@ namespace BRASARIX.VisualStudio.DataTools.Wizards
         /// </summary>
         internal static DataTable GetTableCollection(string schemaName, DataConnection dataCon, bool tableOnly)
         {
-            object providerObj = dataCon.ConnectionSupport.ProviderObject;
-            System.Data.Common.DbConnection dbConn = (System.Data.Common.DbConnection)providerObj;
+            System.Data.Common.DbConnection dbConn = (System.Data.Common.DbConnection)dataCon.ConnectionSupport.ProviderObject;
 
             string[] restrict = new string[3];
             restrict[0] = schemaName;
@@ -567,9 +564,7 @@ namespace BRASARIX.VisualStudio.DataTools.Wizards
             if(tableOnly)
                 restrict[2] = "TABLE";
 
-            DataTable tableCollection = dbConn.GetSchema("Tables", restrict);
-
-            return tableCollection;
+            return dbConn.GetSchema("Tables", restrict);
         }
 
         /// <summary>
@@ -579,18 +574,13 @@ namespace BRASARIX.VisualStudio.DataTools.Wizards
         internal static DataTable GetColumnCollection(string schemaName, string tableName,
             DataConnection dataCon)
         {
-            object providerObj = dataCon.ConnectionSupport.ProviderObject;
             System.Data.Common.DbConnection dbConn =
-                (System.Data.Common.DbConnection)providerObj;
+                (System.Data.Common.DbConnection)dataCon.ConnectionSupport.ProviderObject;
 
             string[] restrict = new string[2];
             restrict[0] = schemaName;
             restrict[1] = tableName;
-            DataTable columnCollection;
-
-            columnCollection = dbConn.GetSchema("VS.Columns", restrict);
-
-            return columnCollection;
+            return dbConn.GetSchema("VS.Columns", restrict);
         }
 
         /// <summary>
@@ -600,18 +590,13 @@ namespace BRASARIX.VisualStudio.DataTools.Wizards
         internal static DataTable GetPrimaryKeyCollection(string schemaName, string tableName,
             DataConnection dataCon)
         {
-            object providerObj = dataCon.ConnectionSupport.ProviderObject;
             System.Data.Common.DbConnection dbConn =
-                (System.Data.Common.DbConnection)providerObj;
+                (System.Data.Common.DbConnection)dataCon.ConnectionSupport.ProviderObject;
 
             string[] restrict = new string[2];
             restrict[0] = schemaName;
             restrict[1] = tableName;
-            DataTable columnCollection;
-
-            columnCollection = dbConn.GetSchema("PrimaryKeys", restrict);
-
-            return columnCollection;
+            return dbConn.GetSchema("PrimaryKeys", restrict);
         }
 
         /// <summary>
@@ -621,17 +606,12 @@ namespace BRASARIX.VisualStudio.DataTools.Wizards
         internal static DataTable GetForeignKeyCollection(string schemaName, string tableName,
             DataConnection dataCon)
         {
-            object providerObj = dataCon.ConnectionSupport.ProviderObject;
             System.Data.Common.DbConnection dbConn =
-                (System.Data.Common.DbConnection)providerObj;
+                (System.Data.Common.DbConnection)dataCon.ConnectionSupport.ProviderObject;
 
             string[] restrict = new string[2];
             restrict[1] = tableName;
-            DataTable fkCollection;
-
-            fkCollection = dbConn.GetSchema("ForeignKeys", restrict);
-
-            return fkCollection;
+            return dbConn.GetSchema("ForeignKeys", restrict);
         }
 
         /// <summary>
@@ -641,18 +621,13 @@ namespace BRASARIX.VisualStudio.DataTools.Wizards
         internal static DataTable GetForeignKeyNames(string schemaName, string tableName,
             DataConnection dataCon)
         {
-            object providerObj = dataCon.ConnectionSupport.ProviderObject;
             System.Data.Common.DbConnection dbConn =
-                (System.Data.Common.DbConnection)providerObj;
+                (System.Data.Common.DbConnection)dataCon.ConnectionSupport.ProviderObject;
 
             string[] restrict = new string[2];
             restrict[0] = schemaName;
             restrict[1] = tableName;
-            DataTable fkCollection;
-
-            fkCollection = dbConn.GetSchema("VS.ForeignKeys", restrict);
-
-            return fkCollection;
+            return dbConn.GetSchema("VS.ForeignKeys", restrict);
         }
 
         /// <summary>
@@ -662,17 +637,12 @@ namespace BRASARIX.VisualStudio.DataTools.Wizards
         internal static DataTable GetIndexCollection(string schemaName, string tableName,
             DataConnection dataCon)
         {
-            object providerObj = dataCon.ConnectionSupport.ProviderObject;
             System.Data.Common.DbConnection dbConn =
-                (System.Data.Common.DbConnection)providerObj;
+                (System.Data.Common.DbConnection)dataCon.ConnectionSupport.ProviderObject;
 
             string[] restrict = new string[2];
             restrict[1] = tableName;
-            DataTable indexCollection;
-
-            indexCollection = dbConn.GetSchema("Indexes", restrict);
-
-            return indexCollection;
+            return dbConn.GetSchema("Indexes", restrict);
         }
 
         /// <summary>
@@ -682,18 +652,13 @@ namespace BRASARIX.VisualStudio.DataTools.Wizards
         internal static DataTable GetUniqueKeyCollection(string schemaName, string tableName,
             DataConnection dataCon)
         {
-            object providerObj = dataCon.ConnectionSupport.ProviderObject;
             System.Data.Common.DbConnection dbConn =
-                (System.Data.Common.DbConnection)providerObj;
+                (System.Data.Common.DbConnection)dataCon.ConnectionSupport.ProviderObject;
 
             string[] restrict = new string[2];
             restrict[0] = schemaName;
             restrict[1] = tableName;
-            DataTable uniqueKeyCollection;
-
-            uniqueKeyCollection = dbConn.GetSchema("VS.UniqueKeys", restrict);
-
-            return uniqueKeyCollection;
+            return dbConn.GetSchema("VS.UniqueKeys", restrict);
         }
 
         /// <summary>
@@ -707,9 +672,8 @@ namespace BRASARIX.VisualStudio.DataTools.Wizards
 
             try
             {
-                object providerObj = dataViewHierarchy.Connection.ConnectionSupport.ProviderObject;
                 System.Data.Common.DbConnection dbConn =
-                    (System.Data.Common.DbConnection)providerObj;
+                    (System.Data.Common.DbConnection)dataViewHierarchy.Connection.ConnectionSupport.ProviderObject;
                 dbSchema = dbConn.GetSchema();
             }
             catch (ArgumentException)
@@ -787,9 +751,7 @@ namespace BRASARIX.VisualStudio.DataTools.Wizards
         /// </summary>
         internal static ProviderType GetProviderType(string providerName)
         {
-            ProviderType providerType = ProviderType.Pervasive;
-
-            return providerType;
+            return ProviderType.Pervasive;
         }
 
         /// <summary>
@@ -797,9 +759,7 @@ namespace BRASARIX.VisualStudio.DataTools.Wizards
         /// </summary>
         internal static bool CheckIsDB2v7ORv8(string providerName, DataConnection dataConnection)
         {
-            bool flag = false;
-            ProviderType providerType = GetProviderType(providerName);
-            return flag;
+            return false;
         }
 
         /// <summary>
