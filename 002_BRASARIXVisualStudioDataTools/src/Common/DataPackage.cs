@@ -281,7 +281,7 @@ namespace BRASARIX.VisualStudio.DataTools.Common
         private Assembly LoadAssembly(string partialName)
         {
             StringBuilder assemblyFullName = new StringBuilder(partialName);
-            assemblyFullName.AppendFormat(",Version={0},Culture={1},PublicKeyToken={2}", "4.2.0.0", "Neutral", "c84cd5c63851e072");
+            assemblyFullName.AppendFormat(Constants.StringFormatForFullName, Constants.ToolBoxAssemblyVersion, Constants.ToolBoxAssemblyCulture, Constants.ToolBoxAssemblyPublicKeyToken);
 
             AssemblyName an = new AssemblyName(assemblyFullName.ToString());
             return System.Reflection.Assembly.Load(an);
