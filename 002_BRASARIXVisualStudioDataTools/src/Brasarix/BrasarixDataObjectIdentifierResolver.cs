@@ -6,7 +6,6 @@
  */
 using System;
 using System.ComponentModel.Design;
-using System.Collections;
 using System.Collections.Generic;
 using BRASARIX.VisualStudio.DataTools.Common;
 using Microsoft.VisualStudio.Data;
